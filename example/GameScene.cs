@@ -129,7 +129,7 @@ public static class GameScene
         cc.deltaEnergy = 0.01f;
         cc.energy = Make("energy", 0, 0, canvas).AddComponent<Image>();
         cc.time = Make("time", 0, 0, canvas).AddComponent<Text>();
-        cc.nextBtn = Make("nextBtn", 0, 0, canvas);
+        cc.nextBtn = Make("nextBtn", 0, 0, canvas, false);
         cc.Win = Make("Win", 0, 0, canvas, false);
         cc.Lose = Make("Lose", 0, 0, canvas, false);
         cc.enemy = bots;

@@ -244,13 +244,14 @@ public class GameTests
         foreach (GameObject bot in cc.enemy) bot.SetActive(false);
         var changer = Find<prefabchanger>();
         cc.StartGame();
+        cc.Cam(3);
+        foreach (GameObject p in changer.prefab) p.SetActive(true);
+        Frames(600);
+        Assert.Single(changer.prefab, p => p.activeSelf);
         cc.Cam(4);
         foreach (GameObject p in changer.prefab) p.SetActive(true);
         Frames(600);
         Assert.All(changer.prefab, p => Assert.True(p.activeSelf));
-        cc.Cam(3);
-        Frames(600);
-        Assert.Single(changer.prefab, p => p.activeSelf);
     }
 
     [Fact]
@@ -275,6 +276,7 @@ public class GameTests
     public void GameManagerStatesPauseAndPlayAndKeepsUnknownOnes()
     {
         var gm = Find<GameManager>();
+        Time.timeScale = 1;
         gm.ChangeState("Pause");
         Assert.Equal((GameManager.GameState.Pause, 0f), (gm.gameState, Time.timeScale));
         var err = new StringWriter();
@@ -316,6 +318,7 @@ public class GameTests
         bool menu = false;
         Application.levels["menu"] = () => menu = true;
         loaded.playerInfo.Score = 70;
+        PlayerPrefs.SetInt("param_level", 1);
         loaded.LoadMenu();
         Application.RunFrame();
         Assert.True(menu);

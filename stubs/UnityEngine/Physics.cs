@@ -87,7 +87,7 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public Vector3 destination;
+        Vector3 destination;
         bool hasDestination;
         bool stopped;
 
