@@ -81,6 +81,6 @@ namespace UnityEngine
         /// <summary>The upper bound is excluded.</summary>
         public static int Range(int min, int max) { return max > min ? random.Next(min, max) : min; }
         /// <summary>The upper bound is included.</summary>
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + (float)random.Next(int.MaxValue) / (int.MaxValue - 1) * (max - min); }
     }
 }
