@@ -89,10 +89,9 @@ public static class GameScene
             bot.WPzone = zones;
         }
 
-        // "room" holds the whole house and comes before the rooms, so that a room's stay is the
-        // last one the Enemy gets.
-        Sphere("room", 0, 100, 400, true);
+        // "room" holds the whole house.
         for (int i = 1; i <= 5; i++) Sphere("room" + i, 0, 50 * i, 15, true);
+        Sphere("room", 0, 100, 400, true);
         Sphere("gameover", -5, 5, 3, true);
         Sphere("wall", -45, 10, 8, false);
         var enemyObject = Make("Enemy", -25, 25);

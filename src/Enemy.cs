@@ -85,11 +85,11 @@ public class Enemy : MonoBehaviour
             {
                 gOver = true;
             }
-            // Reset every stay; triggers "room1" to "room5" freeze the enemy while that camera
-            // index is viewed.
-            move = true;
+            // Triggers "room1" to "room5" freeze the enemy while that camera index is viewed and
+            // free it otherwise; other triggers leave it as it is.
             for (int i = 1; i < 6; i++)
             {
+                if (other.name == "room" + i) move = true;
                 if (other.name == "room" + i && controlCam.activCam == i)
                 {
                     move = false; Debug.Log("" + i + "_" + controlCam.activCam);
