@@ -10,7 +10,7 @@ public class Enemy : MonoBehaviour
     public AudioClip scream;
     public float speedMove;
     CharacterController controller;
-    string name;
+    string blocker;
     float distanceP;
     bool move;
     bool gOver;
@@ -28,20 +28,20 @@ public class Enemy : MonoBehaviour
     {
         if (controlCam.gameMode != 10)
         {
-            name = "Camera";
+            blocker = "Camera";
             RaycastHit[] hits;
             Vector3 playerdir = controlCam.cam[controlCam.activCam].transform.position - transform.position;
             float playerDistance = playerdir.magnitude;
             
-            // name stays "Camera" when no other collider lies on the line to the viewed camera;
+            // blocker stays "Camera" when no other collider lies on the line to the viewed camera;
             // otherwise it takes the last such hit. Only a blocked line lets it move.
             hits = Physics.RaycastAll(transform.position, playerdir, playerDistance);
             for (int i = 0; i < hits.Length; i++)
             {
-                if (hits[i].collider.name != "Camera") name = hits[i].collider.name;
+                if (hits[i].collider.name != "Camera") blocker = hits[i].collider.name;
 
             }
-            if (name != "Camera" && move)
+            if (blocker != "Camera" && move)
             {
                 // Speed grows with the night number.
                 controller.Move(transform.forward * controlCam.gameMode * speedMove * Time.deltaTime);
@@ -101,7 +101,7 @@ public class Enemy : MonoBehaviour
                 GetComponent<AudioSource>().Play();
             }
             // A plain "room" trigger also turns it while it is hidden.
-            if (other.name == "room" && name != "Camera")
+            if (other.name == "room" && blocker != "Camera")
             {
                 transform.eulerAngles = new Vector3(transform.eulerAngles.x, Random.Range(0f, 360), transform.eulerAngles.z);
             }
