@@ -286,7 +286,7 @@ public class botcontroller : MonoBehaviour {
     }
 
     /// <summary>
-    /// Publishes whether this creature is observed through the static bbool flags, then raises
+    /// Publishes whether this creature is observed through the static Seenbot flags, then raises
     /// Activebot flags. The statics are shared by all creatures, so the last one of a type to run
     /// decides.
     /// </summary>
@@ -297,19 +297,19 @@ public class botcontroller : MonoBehaviour {
         {
             case BotType.knight:
                 Debug.Log("knight");
-                bbool.knight = true;
+                Seenbot.knight = true;
                 break;
             case BotType.bear:
                     Debug.Log("bear");
-                    bbool.bear = true;
+                    Seenbot.bear = true;
                     break;
             case BotType.ghost:
                 Debug.Log("ghost");
-                bbool.ghost = true;
+                Seenbot.ghost = true;
                 break;
             case BotType.corpse:
                 Debug.Log("corpse");
-                bbool.corpse = true;
+                Seenbot.corpse = true;
                 break;
         }
         else
@@ -317,22 +317,22 @@ public class botcontroller : MonoBehaviour {
         {
 
             case BotType.knight:
-                    bbool.knight = false;
+                    Seenbot.knight = false;
                     break;
                 case BotType.bear:
-                    bbool.bear = false;
+                    Seenbot.bear = false;
                     break;
                 case BotType.ghost:
-                    bbool.ghost = false;
+                    Seenbot.ghost = false;
                     break;
                 case BotType.corpse:
-                    bbool.corpse = false;
+                    Seenbot.corpse = false;
                     break;
             }
         if (!spot)
         {
             // Of all types, only a knight is activated by being watched.
-            if (bbool.knight)
+            if (Seenbot.knight)
             {
                 Activebot.knight = true;
             }
@@ -362,10 +362,10 @@ public class botcontroller : MonoBehaviour {
         Activebot.ghost = false;
         Activebot.corpse = false;
         choose = false;
-        bbool.bear = false;
-        bbool.knight = false;
-        bbool.ghost = false;
-        bbool.corpse = false;
+        Seenbot.bear = false;
+        Seenbot.knight = false;
+        Seenbot.ghost = false;
+        Seenbot.corpse = false;
         Start();
         this.gameObject.name = "enemy";
     }

@@ -149,9 +149,9 @@ public class GameTests
         Application.RunFrame();
         Assert.Equal((1, false), (ghost.CurZone, Activebot.ghost));
 
-        Activebot.knight = bbool.bear = true;
+        Activebot.knight = Seenbot.bear = true;
         ghost.replay();
-        Assert.Equal((0, false, false), (ghost.CurZone, Activebot.knight, bbool.bear));
+        Assert.Equal((0, false, false), (ghost.CurZone, Activebot.knight, Seenbot.bear));
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Static fields keep their values across scene loads for the whole session. All start false.
 /// </summary>
-public static class bbool
+public static class Seenbot
 {
     public static bool ghost;
     public static bool corpse;
