@@ -80,7 +80,7 @@ public class ControlCam : MonoBehaviour
                 countlight = 0;
                 for (int i = 0; i < spot.Length; i++)
                 {
-                    if (spot[i].activeSelf && spot[i].GetComponent<Light>().enabled == true)
+                    if (spot[i].activeSelf && spot[i].GetComponent<Light>().enabled)
                     {
                         countlight++;
                     }
@@ -133,7 +133,7 @@ public class ControlCam : MonoBehaviour
                 }
             }
             // 1250 ticks per hour, e.g. 2500 shows "2am" and 10000 shows "8am".
-            time.text = string.Empty + (int)(timer * 0.0008f) + "am";
+            time.text = (int)(timer * 0.0008f) + "am";
         }
 
     }

@@ -208,13 +208,12 @@ public class botcontroller : MonoBehaviour {
     /// </summary>
     Transform changer(Transform[] Ch)
     {
-        Transform T1 = CurrWP;
-        Transform T2 = Ch[Random.Range(0, Ch.Length)].GetComponent<Transform>();
-        while (T1==T2 )
+        Transform next = Ch[Random.Range(0, Ch.Length)];
+        while (next == CurrWP)
         {
-            T2 = Ch[Random.Range(0, Ch.Length)].GetComponent<Transform>();
+            next = Ch[Random.Range(0, Ch.Length)];
         }
-        return T2;
+        return next;
 
     }
     /// <summary>

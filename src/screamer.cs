@@ -11,8 +11,7 @@ public class screamer : MonoBehaviour {
         cc = FindObjectOfType<ControlCam>();
         // Turns this object toward the head before showing it.
         Vector3 dir = scremhead.transform.position - transform.position;
-        Quaternion rotate = Quaternion.LookRotation(dir);
-        transform.rotation = rotate;
+        transform.rotation = Quaternion.LookRotation(dir);
         a = 1;
         b = -1;
         scremhead.SetActive(true);
