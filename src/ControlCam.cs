@@ -23,7 +23,7 @@ public class ControlCam : MonoBehaviour
     public int timer;
     public Text time;
     int countlight;
-    int k;
+    int viewed;
     // Start is called before the first frame update
     void Start()
     {
@@ -203,40 +203,40 @@ public class ControlCam : MonoBehaviour
     }
     public void light()
     {
-        // k ends as the first enabled camera, or the last index if none is enabled. spot is
+        // viewed ends as the first enabled camera, or the last index if none is enabled. spot is
         // indexed by camera index.
         for (int i = 0; i < cam.Length; i++)
         {
-            k = i;
+            viewed = i;
             if (cam[i].GetComponent<Camera>().enabled) break;
         }
-        if (spot[k].activeSelf)
+        if (spot[viewed].activeSelf)
         {
-            if (k != spot.Length - 1)
+            if (viewed != spot.Length - 1)
             {
-                spot[k].SetActive(false);
+                spot[viewed].SetActive(false);
             }
         }
         else
         {
-            if (k != spot.Length - 1)
+            if (viewed != spot.Length - 1)
             {
-                spot[k].SetActive(true);
+                spot[viewed].SetActive(true);
             }
         }
         // The last spot stays active. Its light is toggled and its scale set to 0 or 1, so
         // countlight counts it only while the light is on.
-        if (k == spot.Length - 1)
+        if (viewed == spot.Length - 1)
         {
-            if (spot[k].GetComponent<Light>().enabled)
+            if (spot[viewed].GetComponent<Light>().enabled)
             {
-                spot[k].GetComponent<Light>().enabled = false;
-                spot[k].transform.localScale = new Vector3(0, 0, 0);
+                spot[viewed].GetComponent<Light>().enabled = false;
+                spot[viewed].transform.localScale = new Vector3(0, 0, 0);
             }
             else
             {
-                spot[k].GetComponent<Light>().enabled = true;
-                spot[k].transform.localScale = new Vector3(1, 1, 1);
+                spot[viewed].GetComponent<Light>().enabled = true;
+                spot[viewed].transform.localScale = new Vector3(1, 1, 1);
             }
         }
     }

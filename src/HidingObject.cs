@@ -3,7 +3,7 @@ using UnityEngine;
 public class HidingObject : MonoBehaviour {
     public GameObject hidden;
    private bool hider;
-    private int i;
+    private int framesInView;
 	void OnTriggerEnter(Collider other)
     {
         if (other.tag == "Camera")
@@ -17,7 +17,7 @@ public class HidingObject : MonoBehaviour {
         if (other.tag == "Camera")
         {
             hider = false;
-            i = 0;
+            framesInView = 0;
             // Only a roll of 9 passes, so the prop returns on one exit in ten.
             if (Random.Range(0,10) > 8)
             hidden.SetActive(true);
@@ -32,9 +32,9 @@ public class HidingObject : MonoBehaviour {
          
         if (hider)
         {
-            i++;
+            framesInView++;
             // Hides the prop once the camera has stayed inside for 8 frames.
-            if (i > 7)
+            if (framesInView > 7)
             {
                 hidden.SetActive(false);
             }
