@@ -220,7 +220,7 @@ public class botcontroller : MonoBehaviour {
     /// Picks the nearest object within 100 units, since sqrMagnitude is compared with 10000. If
     /// none is that close, a random element is kept. An empty array gives null.
     /// </summary>
-    GameObject closedbot(GameObject[] obj)
+    GameObject closestObject(GameObject[] obj)
     {
         float distance = 10000f;
 
@@ -242,7 +242,7 @@ public class botcontroller : MonoBehaviour {
             return null;
 
     }
-    Transform closedp(Transform[] obj)
+    Transform closestPoint(Transform[] obj)
     {
         // The squared cutoff means about 316 units. Beyond that the random initial pick is
         // returned.
@@ -273,13 +273,13 @@ public class botcontroller : MonoBehaviour {
     /// </summary>
     void Wpchoose()
     {
-        GameObject[] wp1 = GameObject.FindGameObjectsWithTag("WP");
-        GameObject closedWp = closedbot(wp1);        
-        Transform[] WwP = closedWp.transform.parent.GetComponentsInChildren<Transform>();
-        waypoints = new Transform[WwP.Length - 1];
-        for (int i = 0; i < WwP.Length - 1; i++)
+        GameObject[] allWp = GameObject.FindGameObjectsWithTag("WP");
+        GameObject closestWp = closestObject(allWp);        
+        Transform[] groupWp = closestWp.transform.parent.GetComponentsInChildren<Transform>();
+        waypoints = new Transform[groupWp.Length - 1];
+        for (int i = 0; i < groupWp.Length - 1; i++)
         {
-            waypoints[i] = WwP[i + 1];
+            waypoints[i] = groupWp[i + 1];
         }
        
     }
@@ -393,9 +393,9 @@ public class botcontroller : MonoBehaviour {
         if (cc.activCam != cc.cam.Length - 2)
         {
             RaycastHit[] hit;
-            Vector3 normDirect = cc.cam[cc.activCam].transform.position - transform.position;
-            float magnDirect = normDirect.magnitude;
-            hit = Physics.RaycastAll(transform.position, normDirect, magnDirect);
+            Vector3 direct = cc.cam[cc.activCam].transform.position - transform.position;
+            float magnDirect = direct.magnitude;
+            hit = Physics.RaycastAll(transform.position, direct, magnDirect);
             
         for (int i = 0; i < hit.Length; i++)
         {

@@ -43,9 +43,9 @@ public class prefabchanger : MonoBehaviour {
         if (cc.activCam != cc.activCam - 2)
         {
             RaycastHit[] hit;
-            Vector3 normDirect = cc.cam[cc.activCam].transform.position - transform.position;
-            float magnDirect = normDirect.magnitude;
-            hit = Physics.RaycastAll(transform.position, normDirect, magnDirect);
+            Vector3 direct = cc.cam[cc.activCam].transform.position - transform.position;
+            float magnDirect = direct.magnitude;
+            hit = Physics.RaycastAll(transform.position, direct, magnDirect);
 
             for (int i = 0; i < hit.Length; i++)
             {
