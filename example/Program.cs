@@ -1,5 +1,6 @@
-// The start: does the host's part. It builds the game scene, runs its frames, and turns each typed
-// command into the UI button's click it stands for. Debug output goes to standard error.
+// Plays the game in a console, doing the host's part: it builds the game scene, runs its frames,
+// and turns each typed command into the UI button's click it stands for. Debug output goes to
+// standard error.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,5 +1,5 @@
 // Each test builds the example's game scene afresh and drives it with the frame loop and the calls
-// that the start's commands make. The engine stand-in is global, as Unity is: no parallel runs.
+// that the example's commands make. The engine stand-in is global, as Unity is: no parallel runs.
 using System.IO;
 using System.Linq;
 using UnityEngine;
